@@ -55,7 +55,7 @@ namespace Dravilio
         [DefaultValue(8.0d)]
         public Double ExposureRange4Minimum { get; set; }
 
-        [Description("Impacts where the peak value is greater than or equal to this value will be counted in the forth range. Since this is the highest range, there is no upper limit.")]
+        [Description("Impacts where the peak value is greater than or equal to this value will be counted in the fifth range. Since this is the highest range, there is no upper limit.")]
         [DisplayName("Exposure Range 5 Start (g)")]
         [Category("Exposure Index")]
         [DefaultValue(10.0d)]

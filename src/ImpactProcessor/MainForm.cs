@@ -27,7 +27,8 @@ namespace ImpactProcessor
 			// the processor's index.
 			recordsFound = new List<AccelerationLogRecord>(AccelerationLogProcessor.LogIndex); // local copy, don't want to change source index when we update this list. 
 			processManager = new AccelerationLogProcessor(); 
-			PopulateGrid();
+			// PopulateGrid posts its rows with BeginInvoke, which needs the window handle.
+			this.Load += delegate { PopulateGrid(); };
 		}
 
 		private void PopulateGrid()
