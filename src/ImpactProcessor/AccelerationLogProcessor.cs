@@ -183,6 +183,9 @@ namespace ImpactProcessor {
       /////////////////////////////////////////
 
       int allocatedProcessingSlot = -1;
+      // Processing from the start, queued or not, so the row's button cancels the job rather than
+      // starting it again.
+      record.State = AccelerationLogProcessingState.Processing;
       // The work delegate and the cancel delegate share these captured locals. Cancel only sets
       // the flag.
       record.Processing = CancelableFuture.Create(
