@@ -108,7 +108,7 @@ namespace ImpactProcessor.Tests
         public void OpenManuallyAddsOrResetsARowAndRefusesOtherFiles()
         {
             Logs.NewFolder();
-            string elsewhere = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string elsewhere = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Elsewhere")).FullName;
             string log = Logs.Magnitude(elsewhere, "2012_07_07-07_07_07", Impacts);
             string notes = Path.Combine(elsewhere, "notes.csv");
             File.WriteAllText(notes, "");
