@@ -316,10 +316,10 @@ namespace ImpactProcessor
 			AccelerationLogRecord fileRecord = AccelerationLogProcessor.CreateRecord(manualOpenFileDialog.FileName, true);
 			if (fileRecord != null)
 			{
-				// Paths are compared without regard to case, matching how Windows treats file
+				// Full paths are compared without regard to case, matching how Windows treats file
 				// names, so reopening a listed file resets its existing row instead of adding a
 				// second one.
-				newRecord = recordsFound.FirstOrDefault(delegate(AccelerationLogRecord record){ return String.Equals(record.FileToBeProcessedPath, fileRecord.FileToBeProcessedPath, StringComparison.InvariantCultureIgnoreCase); });
+				newRecord = recordsFound.FirstOrDefault(delegate(AccelerationLogRecord record){ return String.Equals(System.IO.Path.GetFullPath(record.FileToBeProcessedPath), System.IO.Path.GetFullPath(fileRecord.FileToBeProcessedPath), StringComparison.InvariantCultureIgnoreCase); });
 				if (newRecord != null)
 				{
 					newRecord.State = AccelerationLogProcessingState.Pending;
