@@ -319,7 +319,8 @@ namespace ImpactProcessor
 				// Full paths are compared without regard to case, matching how Windows treats file
 				// names, so reopening a listed file resets its existing row instead of adding a
 				// second one.
-				newRecord = recordsFound.FirstOrDefault(delegate(AccelerationLogRecord record){ return String.Equals(System.IO.Path.GetFullPath(record.FileToBeProcessedPath), System.IO.Path.GetFullPath(fileRecord.FileToBeProcessedPath), StringComparison.InvariantCultureIgnoreCase); });
+				string fileFullPath = System.IO.Path.GetFullPath(fileRecord.FileToBeProcessedPath);
+				newRecord = recordsFound.FirstOrDefault(delegate(AccelerationLogRecord record){ return String.Equals(System.IO.Path.GetFullPath(record.FileToBeProcessedPath), fileFullPath, StringComparison.InvariantCultureIgnoreCase); });
 				if (newRecord != null)
 				{
 					newRecord.State = AccelerationLogProcessingState.Pending;
