@@ -66,9 +66,9 @@ namespace Dravilio {
                     sb.Append (columnDelimiter);
                     sb.Append (Timestamp.Value.Day.ToString (culture));
                     sb.Append (columnDelimiter);
-                    // Milliseconds since midnight of the same day, e.g. 13:45:30.250 gives
-                    // 49530250.
-                    sb.Append ((Timestamp.Value - new DateTime (Timestamp.Value.Year, Timestamp.Value.Month, Timestamp.Value.Day)).TotalMilliseconds.ToString (culture));
+                    // Whole milliseconds since midnight of the same day, as the reader parses an
+                    // integer; any part of a millisecond is dropped. E.g. 13:45:30.250 gives 49530250.
+                    sb.Append (((Timestamp.Value - new DateTime (Timestamp.Value.Year, Timestamp.Value.Month, Timestamp.Value.Day)).Ticks / TimeSpan.TicksPerMillisecond).ToString (culture));
                 } else {
                     sb.Append (columnDelimiter); // empty Year column
                     sb.Append (columnDelimiter); // empty Month column

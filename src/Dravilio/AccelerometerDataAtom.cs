@@ -64,9 +64,10 @@ namespace Dravilio
                     rowBuilder.Append(columnDelimiter);
                     rowBuilder.Append(Timestamp.Value.Day.ToString(culture));
                     rowBuilder.Append(columnDelimiter);
-                    // Milliseconds since midnight of the same day. For example, 13:00:01.250 gives
+                    // Whole milliseconds since midnight of the same day, as the reader parses an
+                    // integer; any part of a millisecond is dropped. For example, 13:00:01.250 gives
                     // 13 × 3,600,000 + 1,250 = 46,801,250.
-                    rowBuilder.Append((Timestamp.Value- new DateTime(Timestamp.Value.Year, Timestamp.Value.Month, Timestamp.Value.Day)).TotalMilliseconds.ToString(culture));
+                    rowBuilder.Append(((Timestamp.Value- new DateTime(Timestamp.Value.Year, Timestamp.Value.Month, Timestamp.Value.Day)).Ticks / TimeSpan.TicksPerMillisecond).ToString(culture));
                 }
                 else
                 {
@@ -102,7 +103,6 @@ namespace Dravilio
                         rowBuilder.Append(Acceleration.Value.Z.Value.ToString(culture));
                     }
                 }
-                rowBuilder.Append(columnDelimiter);
 
                 return rowBuilder.ToString();
             }

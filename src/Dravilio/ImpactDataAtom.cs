@@ -184,8 +184,8 @@ namespace Dravilio
             }
             set
             {
-                // These early resets are overwritten below; every field except the exposure counts
-                // is reassigned on every path.
+                // These early resets are overwritten below; every field is reassigned on every
+                // path.
                 if (string.IsNullOrEmpty(value))
                 {
                     this.SequenceNumber = null;
@@ -239,15 +239,15 @@ namespace Dravilio
                     NumberStyles.Float, ImpactDataAtom.culture, out double time))
                 {
                     // Splits seconds into hours, minutes, seconds and milliseconds. 3725.5678
-                    // gives 1 h, 2 min, 5 s, 567 ms; anything below a millisecond is truncated,
-                    // not rounded.
+                    // gives 1 h, 2 min, 5 s, 568 ms; milliseconds are rounded, not truncated, as
+                    // the remainder of a fraction such as 2.3 falls just short of 0.3.
                     int hours = (int)(time / 3600);
                     time %= 3600;
                     int minutes = (int)(time / 60);
                     time %= 60;
                     int seconds = (int)time;
                     time %= 1;
-                    int milliseconds = (int)(time * 1000);
+                    int milliseconds = (int)Math.Round(time * 1000);
 
                     // The TimeSpan constructor carries overflow, so hour counts of 24 or more
                     // still give the right total.
@@ -293,7 +293,7 @@ namespace Dravilio
                     time %= 60;
                     int seconds = (int)time;
                     time %= 1;
-                    int milliseconds = (int)(time * 1000);
+                    int milliseconds = (int)Math.Round(time * 1000);
 
                     this.Duration = new TimeSpan(0, hours, minutes, seconds, milliseconds);
                 }
@@ -302,14 +302,17 @@ namespace Dravilio
                     this.Duration = null;
                 }
 
-                // Unlike the fields above, an exposure count that is empty or unparsable leaves
-                // the previous value in place rather than clearing it, so reusing an instance can
-                // carry old counts into the new row.
+                // Like the fields above, an exposure count that is empty or unparsable is cleared,
+                // so reusing an instance carries no old counts into the new row.
                 if (fields.Length == ImpactDataAtom.DownloadFileColumnHeaders.Count && int.TryParse(
                     fields[ImpactDataAtom.DownloadFileColumnHeaders.IndexOf("Exposure Range 1 Count")],
                     NumberStyles.Integer, ImpactDataAtom.culture, out id))
                 {
                     this.ExposureRange1 = id;
+                }
+                else
+                {
+                    this.ExposureRange1 = null;
                 }
 
                 if (fields.Length == ImpactDataAtom.DownloadFileColumnHeaders.Count && int.TryParse(
@@ -318,12 +321,20 @@ namespace Dravilio
                 {
                     this.ExposureRange2 = id;
                 }
+                else
+                {
+                    this.ExposureRange2 = null;
+                }
 
                 if (fields.Length == ImpactDataAtom.DownloadFileColumnHeaders.Count && int.TryParse(
                     fields[ImpactDataAtom.DownloadFileColumnHeaders.IndexOf("Exposure Range 3 Count")],
                     NumberStyles.Integer, ImpactDataAtom.culture, out id))
                 {
                     this.ExposureRange3 = id;
+                }
+                else
+                {
+                    this.ExposureRange3 = null;
                 }
 
                 if (fields.Length == ImpactDataAtom.DownloadFileColumnHeaders.Count && int.TryParse(
@@ -332,12 +343,20 @@ namespace Dravilio
                 {
                     this.ExposureRange4 = id;
                 }
+                else
+                {
+                    this.ExposureRange4 = null;
+                }
 
                 if (fields.Length == ImpactDataAtom.DownloadFileColumnHeaders.Count && int.TryParse(
                     fields[ImpactDataAtom.DownloadFileColumnHeaders.IndexOf("Exposure Range 5 Count")],
                     NumberStyles.Integer, ImpactDataAtom.culture, out id))
                 {
                     this.ExposureRange5 = id;
+                }
+                else
+                {
+                    this.ExposureRange5 = null;
                 }
             }
         }

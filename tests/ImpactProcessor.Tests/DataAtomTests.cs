@@ -34,6 +34,9 @@ namespace ImpactProcessor.Tests
             Assert.Equal((byte)7, atoms[1].SequenceNumber);
             Assert.Null(atoms[2].Timestamp);
             Assert.Null(atoms[2].AccelerationMagnitude);
+
+            var written = new AccelerationMagnitudeDataAtom { Timestamp = Quarter.AddTicks(5), AccelerationMagnitude = 2.5 };
+            Assert.Equal(Quarter, new AccelerationMagnitudeDataAtom { RowString = written.RowString }.Timestamp);
         }
 
         [Fact]
@@ -49,6 +52,11 @@ namespace ImpactProcessor.Tests
             Assert.Null(atoms[0].Acceleration.Value.Magnitude(ThreeAxisDouble.Axes.X | ThreeAxisDouble.Axes.Z));
             Assert.Equal(Quarter, atoms[1].Timestamp);
             Assert.Equal(3, atoms[1].Acceleration.Value.Z);
+
+            var written = new AccelerometerDataAtom { Timestamp = Quarter.AddTicks(5), Acceleration = atoms[1].Acceleration };
+            AccelerometerDataAtom read = new AccelerometerDataAtom { RowString = written.RowString };
+            Assert.Equal(Quarter, read.Timestamp);
+            Assert.Equal(3, read.Acceleration.Value.Z);
         }
 
         [Fact]
@@ -56,8 +64,8 @@ namespace ImpactProcessor.Tests
         {
             var impact = new ImpactDataAtom
             {
-                Timestamp = Quarter, ImpactNumber = 3, RiseTime = TimeSpan.FromMilliseconds(30), Area = 0.116, Peak = 4.5,
-                Duration = TimeSpan.FromMilliseconds(1250), ExposureRange1 = 1, ExposureRange2 = 2, ExposureRange3 = 0, ExposureRange4 = 0, ExposureRange5 = 5
+                Timestamp = Quarter, ImpactNumber = 3, RiseTime = TimeSpan.FromMilliseconds(2300), Area = 0.116, Peak = 4.5,
+                Duration = TimeSpan.FromMilliseconds(2300), ExposureRange1 = 1, ExposureRange2 = 2, ExposureRange3 = 0, ExposureRange4 = 0, ExposureRange5 = 5
             };
             string path = Path.GetTempFileName();
 
@@ -66,6 +74,7 @@ namespace ImpactProcessor.Tests
 
             Assert.Equal(new ImpactDataAtom().HeaderString, File.ReadAllLines(path)[0]);
             Assert.Equal(impact.RowString, read.RowString);
+            Assert.Equal(impact.RiseTime, read.RiseTime);
             Assert.Equal(impact.Duration, read.Duration);
         }
 
