@@ -49,8 +49,12 @@ namespace Dravilio.Threading {
         return;
       }
 
-      if (waitEvent != null) {
-        WaitOnEvent(waitEvent);
+      // Read once: the waiter that installed the event may clear the field at any moment. Its
+      // release means the operation has completed, so there is nothing left to wait for.
+      ManualResetEvent installedWaitEvent = waitEvent;
+      if (installedWaitEvent != null) {
+        WaitOnEvent(installedWaitEvent);
+        return;
       }
 
       ManualResetEvent newWaitEvent = null;
