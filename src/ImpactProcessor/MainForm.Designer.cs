@@ -175,7 +175,7 @@ namespace ImpactProcessor
 			// 
 			// manualOpenFileDialog
 			// 
-			this.manualOpenFileDialog.DefaultExt = "*.cvs";
+			this.manualOpenFileDialog.DefaultExt = "csv";
 			this.manualOpenFileDialog.Filter = "CSV Files|*.csv|All Files|*.*";
 			this.manualOpenFileDialog.Title = "Open Accel Mag File";
 			// 

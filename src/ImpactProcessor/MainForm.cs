@@ -323,6 +323,11 @@ namespace ImpactProcessor
 				newRecord = recordsFound.FirstOrDefault(delegate(AccelerationLogRecord record){ return String.Equals(System.IO.Path.GetFullPath(record.FileToBeProcessedPath), fileFullPath, StringComparison.InvariantCultureIgnoreCase); });
 				if (newRecord != null)
 				{
+					// A listed log that was processed before the rows were built has no row yet.
+					if (newRecord.Row == null)
+					{
+						CreateNewRow(newRecord);
+					}
 					newRecord.State = AccelerationLogProcessingState.Pending;
 					newRecord.Row.Cells[columnButton.Name].Value = "Process"; 
 					(newRecord.Row.Cells[columnStatus.Name] as DataGridViewProgressCell).ManualText = newRecord.State.ToString();

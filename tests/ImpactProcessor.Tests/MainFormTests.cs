@@ -108,16 +108,25 @@ namespace ImpactProcessor.Tests
         public void OpenManuallyAddsOrResetsARowAndRefusesOtherFiles()
         {
             string listed = Logs.Magnitude(Logs.NewFolder(), "2012_06_06-06_06_06", Impacts);
+            string processedMeanwhile = Logs.Magnitude(Path.GetDirectoryName(listed), "2012_08_08-08_08_08", Impacts);
             string elsewhere = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Elsewhere")).FullName;
             string log = Logs.Magnitude(elsewhere, "2012_07_07-07_07_07", Impacts);
             string notes = Path.Combine(elsewhere, "notes.csv");
             File.WriteAllText(notes, "");
 
-            using (MainForm form = Ui.ShowMainForm(1))
+            using (MainForm form = new MainForm())
             {
+                // Listed when the window was made, but processed before its rows were built.
+                File.WriteAllText(Logs.ImpactsOf(processedMeanwhile), "");
+                form.Show();
+                Ui.Pump(() => Ui.Grid(form).Rows.Count == 1);
+                Ui.ChooseFile(processedMeanwhile);
+                Ui.ClickMenu(form, "fileToolStripMenuItem", "openManuallyToolStripMenuItem");
+                Assert.Equal("Pending", Ui.StatusText(Ui.Row(form, "08/08/2012 08:08:08")));
+
                 Ui.ChooseFile(log);
                 Ui.ClickMenu(form, "fileToolStripMenuItem", "openManuallyToolStripMenuItem");
-                Assert.Equal(2, Ui.Grid(form).Rows.Count);
+                Assert.Equal(3, Ui.Grid(form).Rows.Count);
                 Assert.Equal("Pending", Ui.StatusText(Ui.Row(form, "07/07/2012 07:07:07")));
 
                 DataGridViewRow row = Ui.Row(form, "06/06/2012 06:06:06");
@@ -125,7 +134,7 @@ namespace ImpactProcessor.Tests
                 Ui.Pump(() => Ui.StatusText(row) == "Done");
                 Ui.ChooseFile(listed);
                 Ui.ClickMenu(form, "fileToolStripMenuItem", "openManuallyToolStripMenuItem");
-                Assert.Equal(2, Ui.Grid(form).Rows.Count);
+                Assert.Equal(3, Ui.Grid(form).Rows.Count);
                 Assert.Equal("Pending", Ui.StatusText(row));
                 Assert.Equal("Process", row.Cells["columnButton"].Value);
 
@@ -134,7 +143,7 @@ namespace ImpactProcessor.Tests
                 Ui.Answer("Error", box => { message = Ui.MessageText(box); Ui.Button(box, "OK").PerformClick(); });
                 Ui.ClickMenu(form, "fileToolStripMenuItem", "openManuallyToolStripMenuItem");
                 Assert.Equal("Selected file does not appear to be supported. Wrong file type?", message);
-                Assert.Equal(2, Ui.Grid(form).Rows.Count);
+                Assert.Equal(3, Ui.Grid(form).Rows.Count);
             }
         }
 
