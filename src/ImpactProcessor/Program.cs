@@ -31,8 +31,8 @@ namespace ImpactProcessor
         private static void CurrentDomainUnhandledException(Object sender, UnhandledExceptionEventArgs e)
         {
             // check if exception is 'InvalidOperationException'
-            // we don't need such exceptions => don't log and don't terminate
-            if(e.ExceptionObject is InvalidOperationException)
+            // we don't need such exceptions => don't log, unless the process is terminating anyway
+            if(e.ExceptionObject is InvalidOperationException && !e.IsTerminating)
             {
                 return;
             }

@@ -54,7 +54,7 @@ namespace ImpactProcessor.Tests
         }
 
         [Fact]
-        public void UnexpectedErrorsAreLoggedAndShownButInvalidOperationIsIgnored()
+        public void UnexpectedErrorsAreLoggedAndShownButInvalidOperationIsIgnoredWhereTheProgramGoesOn()
         {
             Assert.Empty(Reported(() => Handle("ApplicationThreadException", new ThreadExceptionEventArgs(new InvalidOperationException()))));
 
@@ -71,6 +71,10 @@ namespace ImpactProcessor.Tests
                 () => Handle("CurrentDomainUnhandledException", new UnhandledExceptionEventArgs(new ApplicationException("lost"), true)))).Single();
             Assert.Equal(new[] { "OK" }, buttons);
             Assert.Equal(-2, item.Category);
+
+            item = Reported(() => Answered("OK",
+                () => Handle("CurrentDomainUnhandledException", new UnhandledExceptionEventArgs(new InvalidOperationException("worker"), true)))).Single();
+            Assert.Contains("InvalidOperationException", item.ExceptionInfo);
         }
 
         [Fact]
