@@ -331,11 +331,12 @@ namespace ImpactProcessor {
 
             Dravilio.FileIO.WriteFileData<ImpactDataAtom>(record.ProcessedFilePath, dataForSanitization.ToArray());
             record.State = AccelerationLogProcessingState.Done;
-            // A cancel that arrives during or after the write removes the file. Earlier cancels
-            // throw inside the loop before anything is written.
+            // A cancel that arrives during or after the write removes the file and then ends the
+            // job like earlier cancels, which throw inside the loop before anything is written.
             if (cancel) {
               progress(0);
               System.IO.File.Delete(record.ProcessedFilePath);
+              throw new OperationCanceledException("Process Cancelled");
             }
           }
           catch {
