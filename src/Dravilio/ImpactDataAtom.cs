@@ -35,7 +35,7 @@ namespace Dravilio
         /// <summary>
         /// A single comma, shared by header and row output and by Split when reading rows back.
         /// </summary>
-        private static readonly char[] columnDelimiter = new char[] {","[0]};
+        private static readonly char[] columnDelimiter = new char[] {','};
 
         /// <summary>
         /// Joins the headers with commas and no trailing delimiter, so it lines up column for

@@ -238,7 +238,7 @@ namespace ImpactProcessor {
             // At least two timestamped samples are needed.
             var startIndex = gForceDataList.FindIndex((data) => { return data.Timestamp.HasValue; });
             var endIndex = gForceDataList.FindLastIndex((data) => { return data.Timestamp.HasValue; });
-            var timeDelta = (double)((gForceDataList[endIndex].Timestamp.Value - gForceDataList[startIndex].Timestamp.Value).TotalMilliseconds) / 1000.0;
+            var timeDelta = (gForceDataList[endIndex].Timestamp.Value - gForceDataList[startIndex].Timestamp.Value).TotalMilliseconds / 1000.0;
             var delta = Math.Round(timeDelta / (endIndex - startIndex), 3);
             foreach (AccelerationLogRecord.RecordData gForceData in gForceDataList) {
               if (cancel) {

@@ -37,7 +37,7 @@ namespace ImpactProcessor
 			{
 				// Only logs not yet processed get a row. Rows are built on the UI thread through
 				// BeginInvoke because the filtering runs off it.
-				List<AccelerationLogRecord> recordsToProcess = new List<AccelerationLogRecord>(recordsFound.Cast<AccelerationLogRecord>().Where(delegate(AccelerationLogRecord record) { return !record.LogProcessed; }));
+				List<AccelerationLogRecord> recordsToProcess = new List<AccelerationLogRecord>(recordsFound.Where(delegate(AccelerationLogRecord record) { return !record.LogProcessed; }));
 				this.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate
 				{
 					foreach (var record in recordsToProcess)
