@@ -149,38 +149,38 @@ namespace Dravilio
                 else
                     Timestamp = null;
 
-                double value1; // x
+                double axisValue;
                 // Download columns map Vertical to X, Lateral to Y and Sagittal to Z.
-                ThreeAxisDouble newMark = new ThreeAxisDouble();
-                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Vertical")], NumberStyles.Float, culture, out value1))
-                    newMark.X = value1;
-                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_x")], NumberStyles.Float, culture, out value1))
-                    newMark.X = value1;
+                ThreeAxisDouble newAcceleration = new ThreeAxisDouble();
+                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Vertical")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.X = axisValue;
+                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_x")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.X = axisValue;
                 else
-                    newMark.X = null;
+                    newAcceleration.X = null;
 
 
-                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Lateral")], NumberStyles.Float, culture, out value1))
-                    newMark.Y = value1;
-                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_y")], NumberStyles.Float, culture, out value1))
-                    newMark.Y = value1;
+                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Lateral")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.Y = axisValue;
+                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_y")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.Y = axisValue;
                 else
-                    newMark.Y = null;
+                    newAcceleration.Y = null;
 
-                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Sagittal")], NumberStyles.Float, culture, out value1))
-                    newMark.Z = value1;
-                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_z")], NumberStyles.Float, culture, out value1))
-                    newMark.Z = value1;
+                if (columns.Length == DownloadFileColumnHeaders.Count && Double.TryParse(columns[DownloadFileColumnHeaders.IndexOf("Sagittal")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.Z = axisValue;
+                else if (columns.Length == FullColumnHeaders.Count && Double.TryParse(columns[FullColumnHeaders.IndexOf("Accel_z")], NumberStyles.Float, culture, out axisValue))
+                    newAcceleration.Z = axisValue;
                 else
-                    newMark.Z = null;
+                    newAcceleration.Z = null;
 
 
                 // A partly parsed sample keeps the axes it has. Acceleration is null only when no
                 // axis parsed.
-                if (newMark.X == null && newMark.Y == null && newMark.Z == null)
+                if (newAcceleration.X == null && newAcceleration.Y == null && newAcceleration.Z == null)
                     Acceleration = null;
                 else
-                    Acceleration = newMark;
+                    Acceleration = newAcceleration;
             }
         }
 

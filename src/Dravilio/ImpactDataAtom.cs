@@ -68,7 +68,7 @@ namespace Dravilio
         public TimeSpan? RiseTime { get; set; }
 
         /// <summary>
-        /// The area contained under the impact's acceleration trance.
+        /// The area contained under the impact's acceleration trace.
         /// </summary>
         public Double? Area { get; set; }
 

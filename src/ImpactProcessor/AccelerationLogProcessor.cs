@@ -215,7 +215,7 @@ namespace ImpactProcessor {
             // Report that it is active.
             progress(0);
 
-            var dataForSanitization = new List<ImpactDataAtom>(); // data header
+            var detectedImpacts = new List<ImpactDataAtom>(); // data header
             record.State = AccelerationLogProcessingState.Processing;
             ImpactDataAtom atom = new ImpactDataAtom(); // data header
             int exposureRange1 = 0;
@@ -315,7 +315,7 @@ namespace ImpactProcessor {
 
                   atom.ImpactNumber = eventCount;
 
-                  dataForSanitization.Add(atom);
+                  detectedImpacts.Add(atom);
                   // The list keeps a reference to the atom, so a fresh one is needed before the
                   // fields are reset.
                   atom = new ImpactDataAtom();
@@ -329,7 +329,7 @@ namespace ImpactProcessor {
               }
             }
 
-            Dravilio.FileIO.WriteFileData<ImpactDataAtom>(record.ProcessedFilePath, dataForSanitization.ToArray());
+            Dravilio.FileIO.WriteFileData<ImpactDataAtom>(record.ProcessedFilePath, detectedImpacts.ToArray());
             record.State = AccelerationLogProcessingState.Done;
             // A cancel that arrives during or after the write removes the file and then ends the
             // job like earlier cancels, which throw inside the loop before anything is written.
